@@ -1,0 +1,22 @@
+using UnityEngine;
+
+[System.Serializable]
+public class i : MonoBehaviour {
+	public AnimationCurve dimCurve;
+	private Texture2D blackTex;
+	private Health script;
+	private Rect screenSize;
+	public void Start () {
+		blackTex = new Texture2D(1, 1, TextureFormat.ARGB32, false, false);
+		script = GameObject.FindGameObjectWithTag("Player").GetComponent("Health") as Health;
+		screenSize.x = 0;
+		screenSize.y = 0;
+		screenSize.width = Screen.width;
+		screenSize.height = Screen.height;
+	}
+	public void OnGUI () {
+		blackTex.SetPixel(1,1,new Color(0,0,0,dimCurve.Evaluate(script.health)));
+		blackTex.Apply();
+		GUI.DrawTexture(screenSize, blackTex, ScaleMode.StretchToFill);
+	}
+}
