@@ -38,7 +38,7 @@ public static class Game {
 		var health = player.GetComponent<Health>();
 		var cam = Camera.main.transform;
 		return s + $" | ball {player.transform.position} velocity {player.GetComponent<Rigidbody>().velocity} health {health.health:F2} stopped {player.GetComponent<PlayerMove>().stopped}"
-			+ $" respawn {health.respawnPoint?.gameObject.name} | camera {cam.position} {cam.localEulerAngles}"
+			+ $" respawn {health.respawnPoint?.gameObject.name ?? "none"} | camera {cam.position} {cam.localEulerAngles}"
 			+ $" | dark {GUI.drawn.Where(d => d.texture != stick).Sum(d => d.texture.GetPixel(0, 0).a):F2} | stick {GUI.drawn.Any(d => d.texture == stick)}";
 	}
 
