@@ -16,7 +16,7 @@ public class Checkpoint : MonoBehaviour {
 
 	public void OnTriggerEnter (Collider other) {
 		if (other.tag == "Player"){
-			((Health)other.gameObject.GetComponent(typeof(Health))).respawnPoint = transform;
+			other.gameObject.GetComponent<Health>().respawnPoint = transform;
 			for (int x = 0; x < otherCheckpoints.Length; x++) {
 				if (otherCheckpoints[x] != gameObject) otherCheckpoints[x].SendMessage("SetInactive", SendMessageOptions.DontRequireReceiver);
 			}

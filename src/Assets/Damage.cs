@@ -4,6 +4,6 @@ using UnityEngine;
 public class Damage : MonoBehaviour {
 	public float damage;
 	public void OnTriggerStay (Collider other) {
-		if (other.tag == "Player") ((Health)other.GetComponent(typeof(Health))).health -= Time.deltaTime*damage;
+		if (other.tag == "Player") other.GetComponent<Health>().health -= Time.deltaTime*damage;
 	}
 }

@@ -14,7 +14,7 @@ public class Health : MonoBehaviour {
 		GetComponent<Light>().color = new Vector4(Random.value,Random.value,Random.value,1).normalized;
 	}
 	public void Update () {
-		if (((PlayerMove)GetComponent(typeof(PlayerMove))).stopped) health -= (stoppedRate+regenRate)*Time.deltaTime;
+		if (GetComponent<PlayerMove>().stopped) health -= (stoppedRate+regenRate)*Time.deltaTime;
 		health += regenRate*Time.deltaTime;
 		if (transform.position.y <= OOBHeight || Input.GetKey(KeyCode.Space)) health -= (OOBRate+regenRate)*Time.deltaTime*(Input.GetKey(KeyCode.Space) ? 5 : 1);
 		health = Mathf.Clamp01(health);
@@ -24,11 +24,11 @@ public class Health : MonoBehaviour {
 		GetComponent<Rigidbody>().velocity = Vector3.zero;
 		GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
 		transform.rotation = Quaternion.identity;
-		((PlayerMove)GetComponent(typeof(PlayerMove))).savedVelocity = Vector3.zero;
-		((PlayerMove)GetComponent(typeof(PlayerMove))).savedAngularVelocity = Vector3.zero;
+		GetComponent<PlayerMove>().savedVelocity = Vector3.zero;
+		GetComponent<PlayerMove>().savedAngularVelocity = Vector3.zero;
 		transform.position = (respawnPoint ? respawnPoint.position : fallbackRespawnPoint.position);
 		health = 0;
 		GetComponent<Light>().color = new Vector4(Random.value,Random.value,Random.value,1).normalized;
-		Camera.main.transform.position = transform.position + ((CamFollow)Camera.main.GetComponent(typeof(CamFollow))).offset;
+		Camera.main.transform.position = transform.position + Camera.main.GetComponent<CamFollow>().offset;
 	}
 }

@@ -7,8 +7,8 @@ public class InputKey : MonoBehaviour {
 	public void Update () {
 		motion.x = Input.GetAxis("Horizontal");
 		motion.y = Input.GetAxis("Vertical");
-		if (Input.GetButtonDown("Stop")) ((PlayerMove)GetComponent(typeof(PlayerMove))).Stop();
-		if (Input.GetButtonUp("Stop")) ((PlayerMove)GetComponent(typeof(PlayerMove))).Resume();
-		((PlayerMove)GetComponent(typeof(PlayerMove))).inputMotion += motion;
+		if (Input.GetButtonDown("Stop")) GetComponent<PlayerMove>().Stop();
+		if (Input.GetButtonUp("Stop")) GetComponent<PlayerMove>().Resume();
+		GetComponent<PlayerMove>().inputMotion += motion;
 	}
 }

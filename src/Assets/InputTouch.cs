@@ -18,6 +18,6 @@ public class InputTouch : MonoBehaviour {
 			motion = deltaPos / radius;
 		}
 		if (Input.touchCount == 0) motion = Vector2.zero;
-		((PlayerMove)GetComponent(typeof(PlayerMove))).inputMotion += motion;
+		GetComponent<PlayerMove>().inputMotion += motion;
 	}
 }

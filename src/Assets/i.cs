@@ -8,7 +8,7 @@ public class i : MonoBehaviour {
 	private Rect screenSize;
 	public void Start () {
 		blackTex = new Texture2D(1, 1, TextureFormat.ARGB32, false, false);
-		script = GameObject.FindGameObjectWithTag("Player").GetComponent("Health") as Health;
+		script = GameObject.FindGameObjectWithTag("Player").GetComponent<Health>();
 		screenSize.x = 0;
 		screenSize.y = 0;
 		screenSize.width = Screen.width;

@@ -27,7 +27,6 @@ public class GameObject : Object {
 	}
 	public T GetComponent<T> () where T : Component => (T)GetComponent(typeof(T));
 	public Component GetComponent (Type type) => components.FirstOrDefault(type.IsInstanceOfType);
-	public Component GetComponent (string type) => components.FirstOrDefault(c => c.GetType().Name == type);
 	public void SendMessage (string method, SendMessageOptions options) => Send(method);
 	internal void Send (string method, params object[] args) {
 		foreach (var b in components.OfType<MonoBehaviour>()) b.Call(method, args);
@@ -44,7 +43,6 @@ public class Component : Object {
 	public Transform transform => gameObject.transform;
 	public string tag => gameObject.tag;
 	public T GetComponent<T> () where T : Component => gameObject.GetComponent<T>();
-	public Component GetComponent (Type type) => gameObject.GetComponent(type);
 }
 
 public class MonoBehaviour : Component {
