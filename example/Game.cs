@@ -96,6 +96,6 @@ public static class Game {
 		(follow.offset, follow.damping, follow.follow) = (new Vector3(0, 2, -10), 0.2f, player);
 		cam.AddComponent<CameraTilt>().tilt = 10;
 		cam.AddComponent<Pause>();
-		cam.AddComponent<i>().dimCurve = Curve(0, 1, 1, 0);
+		cam.AddComponent<DarkOverlay>().dimCurve = Curve(0, 1, 1, 0);
 	}
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public class i : MonoBehaviour {
+public class DarkOverlay : MonoBehaviour {
 	public AnimationCurve dimCurve;
 	private Texture2D blackTex;
 	private Health script;
