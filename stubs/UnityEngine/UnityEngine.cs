@@ -25,8 +25,7 @@ public class GameObject : Object {
 		components.Add(c);
 		return c;
 	}
-	public T GetComponent<T> () where T : Component => (T)GetComponent(typeof(T));
-	public Component GetComponent (Type type) => components.FirstOrDefault(type.IsInstanceOfType);
+	public T GetComponent<T> () where T : Component => components.OfType<T>().FirstOrDefault();
 	public void SendMessage (string method, SendMessageOptions options) => Send(method);
 	internal void Send (string method, params object[] args) {
 		foreach (var b in components.OfType<MonoBehaviour>()) b.Call(method, args);
